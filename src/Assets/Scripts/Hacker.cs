@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Hacker : MonoBehaviour
+{
+    void Update()
+    {
+       
+    }
+    void OnMouseDown()
+    {
+        Destroy(gameObject);
+    }
+}
