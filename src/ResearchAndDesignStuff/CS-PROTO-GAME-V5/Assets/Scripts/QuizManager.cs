@@ -35,7 +35,7 @@ public class QuizManager : MonoBehaviour
         }
     }
 
-    private void onAwake()
+    private void Awake()
      {
         if (gameController.CompletedQuiz)
         {
