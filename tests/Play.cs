@@ -13,7 +13,9 @@ static class Play
 {
     static Play()
     {
-        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("game-tests").FullName);
+        string folder = Directory.CreateTempSubdirectory("game-tests").FullName;
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(folder, true);
         Scenes.AddAll();
     }
 
