@@ -82,7 +82,7 @@ public static class Scenes
             controller.feedbackText = Feedback<Text>(panel.transform);
             Answers(controller.panelA.transform, b => controller.OnCorrectButton(), b => controller.OnIncorrectButton());
         }
-        Wall(18);
+        Box("Wall", "Wall", 18);
     }
 
     static void LevelTwo()
@@ -111,10 +111,7 @@ public static class Scenes
             waypoint.tag = "WayPoints";
             waypoint.transform.position = new Vector3(5 * i, 0, 0);
         }
-        GameObject server = Make("ServerEntrance");
-        server.tag = "ServerEntrance";
-        server.transform.position = new Vector3(10, 0, 0);
-        server.AddComponent<BoxCollider2D>();
+        Box("ServerEntrance", "ServerEntrance", 10);
 
         var quiz = Add<QuizManager>("Quiz", null, false);
         openQuizButton = MakeButton("Open quiz", null, () => toggle.TogglePanel(quiz.gameObject));
@@ -152,7 +149,7 @@ public static class Scenes
         {
             Answers(Make("Question " + i, quiz.transform).transform, quiz.OnCorrectButton, quiz.OnIncorrectButton);
         }
-        Wall(-2);
+        Box("Wall", "Wall", -2);
     }
 
     static void LevelFour()
@@ -194,21 +191,19 @@ public static class Scenes
     // A door along the corridor, with its hidden panel
     static DoorInteraction Door(string name, float x)
     {
-        GameObject door = Make(name);
-        door.tag = "Door";
-        door.transform.position = new Vector3(x, 0, 0);
-        door.AddComponent<BoxCollider2D>();
-        var interaction = door.AddComponent<DoorInteraction>();
+        var interaction = Box(name, "Door", x).AddComponent<DoorInteraction>();
         interaction.doorPanel = Make(name + " panel", null, false);
         return interaction;
     }
 
-    static void Wall(float x)
+    // A tagged object with a box collider, on the corridor's line
+    static GameObject Box(string name, string tag, float x)
     {
-        GameObject wall = Make("Wall");
-        wall.tag = "Wall";
-        wall.transform.position = new Vector3(x, 0, 0);
-        wall.AddComponent<BoxCollider2D>();
+        GameObject box = Make(name);
+        box.tag = tag;
+        box.transform.position = new Vector3(x, 0, 0);
+        box.AddComponent<BoxCollider2D>();
+        return box;
     }
 
     static GameObject StartPanel(Transform parent, params UnityAction[] onClose)

@@ -20,7 +20,8 @@ static class Play
     }
 
     public static string Active => SceneManager.GetActiveScene().name;
-    public static GameStats Saved => JsonUtility.FromJson<GameStats>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "gameStats.json")));
+    static string StatsFile => Path.Combine(Application.persistentDataPath, "gameStats.json");
+    public static GameStats Saved => JsonUtility.FromJson<GameStats>(File.ReadAllText(StatsFile));
 
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
@@ -32,7 +33,7 @@ static class Play
         {
             Object.Destroy(kept.gameObject);
         }
-        File.Delete(Path.Combine(Application.persistentDataPath, "gameStats.json"));
+        File.Delete(StatsFile);
         Load("MainMenu");
     }
 

@@ -54,7 +54,7 @@ namespace UnityEngine
         static bool Alive(MonoBehaviour behaviour) => behaviour.enabledNow && !behaviour.Dead && behaviour.gameObject.activeInHierarchy;
 
         static List<MonoBehaviour> Behaviours() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(Alive).ToList();
+            objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(Alive).ToList();
 
         static void Send(string message)
         {
