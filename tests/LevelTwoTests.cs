@@ -37,16 +37,18 @@ public class LevelTwoTests
     }
 
     [Fact]
-    public void AHackerThatReachesTheServerIsCountedAndGone()
+    public void AHackerThatReachesTheServerIsCountedAndGoneAndEndsItsRound()
     {
         Play.Level("LevelTwo");
         LVLTwoController game = Play.Find<LVLTwoController>();
+        game.enemiesToSpawn = 1;
         Scenes.startPanelButton.Click();
         EnemyPathFollow hacker = NextHacker();
         Engine.Run(6f);
         Assert.True(hacker == null);
         Assert.Equal(1, game.enemiesReachedServerRoom);
         Assert.Equal("Enemy has reached the server room", game.feedbackText.text);
+        Assert.True(game.infoPanel1.activeSelf);
     }
 
     [Fact]

@@ -187,5 +187,6 @@ public class LVLTwoController : MonoBehaviour
     {
         enemiesReachedServerRoom++;
         ShowFeedback("Enemy has reached the server room");
+        OnEnemyKilled();
     }
 }
