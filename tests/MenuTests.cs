@@ -46,6 +46,10 @@ public class MenuTests
             Play.Find<UIManager>().OnNextLevelButtonClicked();
             Assert.Equal(scene, Play.Active);
             Engine.Run(0.02f);
+            // the level just opened is not saved as completed: Start opens it again
+            Play.Find<LevelManager>().StartGameFromMainMenu();
+            Assert.Equal(scene, Play.Active);
+            Engine.Run(0.02f);
         }
         GameStats saved = Play.Saved;
         Assert.True(saved.levelOneCompleted && saved.levelTwoCompleted && saved.levelThreeCompleted && saved.levelFourCompleted);

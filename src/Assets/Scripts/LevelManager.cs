@@ -29,17 +29,14 @@ public class LevelManager : MonoBehaviour
         if (gameStats.levelOneCompleted && !gameStats.levelTwoCompleted)
         {
             SceneManager.LoadScene(levelTwoScene);
-            statsManager.gameStats.levelTwoCompleted = true;
         }
         else if (gameStats.levelTwoCompleted && !gameStats.levelThreeCompleted)
         {
             SceneManager.LoadScene(levelThreeScene);
-            statsManager.gameStats.levelThreeCompleted = true;
         }
         else if (gameStats.levelThreeCompleted && !gameStats.levelFourCompleted)
         {
             SceneManager.LoadScene(levelFourScene);
-            statsManager.gameStats.levelFourCompleted = true;
         }
         else
         {
