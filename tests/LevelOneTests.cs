@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LevelOneTests
@@ -52,7 +53,9 @@ public class LevelOneTests
         for (int door = 0; door < 5; door++)
         {
             Play.OpenDoor(player.doorPrompt);
-            (door == 0 ? Scenes.incorrectButtons : Scenes.correctButtons)[door].Click();
+            Button answer = (door == 0 ? Scenes.incorrectButtons : Scenes.correctButtons)[door];
+            answer.Click();
+            answer.Click();
             Assert.Equal(door == 4, game.objectsToActivate[0].activeSelf);
             Engine.Run(2f);
         }

@@ -64,7 +64,9 @@ public class LevelThreeFourTests
         for (int question = 0; question < 3; question++)
         {
             Assert.True(quiz.Panels[question].activeSelf);
-            (question == 0 ? Scenes.incorrectButtons : Scenes.correctButtons)[question].Click();
+            Button answer = (question == 0 ? Scenes.incorrectButtons : Scenes.correctButtons)[question];
+            answer.Click();
+            answer.Click();
             Assert.Equal(question == 0 ? "INCORRECT!" : "CORRECT!", quiz.feedbackText.text);
             Engine.Run(2f);
         }

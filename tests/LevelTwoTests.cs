@@ -89,6 +89,8 @@ public class LevelTwoTests
         for (int question = 0; question < 5; question++)
         {
             Assert.True(quiz.panels[question].activeSelf);
+            // a second click while the feedback shows counts for nothing
+            Scenes.correctButtons[0].Click();
             Scenes.correctButtons[0].Click();
             Assert.Equal("CORRECT!", quiz.feedbackText.text);
             Engine.Run(2f);
@@ -99,6 +101,21 @@ public class LevelTwoTests
         Assert.False(game.MainCam.gameObject.activeSelf);
         Assert.True(game.objectsToActivate[0].activeSelf);
         Assert.True(Play.Saved.levelTwoCompleted);
+    }
+
+    [Fact]
+    public void AQuizClosedWhileItsFeedbackShowsTakesTheAnswerAgainWhenReopened()
+    {
+        Play.Level("LevelTwo");
+        Scenes.openQuizButton.Click();
+        QuizManager quiz = Play.Find<QuizManager>();
+        Scenes.correctButtons[0].Click();
+        Scenes.openQuizButton.Click();
+        Engine.Run(2f);
+        Scenes.openQuizButton.Click();
+        Scenes.correctButtons[0].Click();
+        Engine.Run(2f);
+        Assert.True(quiz.panels[1].activeSelf);
     }
 
     [Fact]

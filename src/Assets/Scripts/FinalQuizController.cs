@@ -12,6 +12,7 @@ public class FinalQuizController : MonoBehaviour
     public TextMeshProUGUI finalStatsText;
 
     private int currentPanelIndex = 0;
+    private bool answered;
     private StatsManager statsManager;
 
     void Start()
@@ -35,6 +36,11 @@ public class FinalQuizController : MonoBehaviour
 
     private void OnQuestionAnswered(bool userAnswer)
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         if (userAnswer)
         {
             Correct++; 
@@ -58,6 +64,7 @@ public class FinalQuizController : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         feedbackText.gameObject.SetActive(false);
+        answered = false;
         MoveOntoNextPanel();
     }
 

@@ -11,6 +11,7 @@ public class PanelController : MonoBehaviour
     public GameController gameController;
     public int pointsForCorrectAnswer = 1;
     private bool correctAnswer; 
+    private bool answered;
     public Text feedbackText;
     public PlayerMovement playerMovement;
     void Awake()
@@ -22,6 +23,7 @@ public class PanelController : MonoBehaviour
         panelA.SetActive(true); 
         panelB.SetActive(false); 
         feedbackText.gameObject.SetActive(false);
+        answered = false;
     }
 
     public void OnCorrectButton()
@@ -36,6 +38,11 @@ public class PanelController : MonoBehaviour
 
     private void OnQuestionAnswered(bool userAnswer)
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         if (userAnswer)
         {
             gameController.UpdateScore(pointsForCorrectAnswer);

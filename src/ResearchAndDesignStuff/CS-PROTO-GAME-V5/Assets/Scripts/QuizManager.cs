@@ -9,6 +9,7 @@ public class QuizManager : MonoBehaviour
     public int pointsForCorrectAnswer = 1;  // Points to add on correct answer
     public GameObject[] panels;  
     private int currentPanelIndex = 0;  
+    private bool answered;
     public GameObject QuestionPane;
 
     public void OnCorrectButton()
@@ -23,6 +24,11 @@ public class QuizManager : MonoBehaviour
 
     private void OnQuestionAnswered(bool userAnswer)
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         if (userAnswer)
         {
             gameController.UpdateScore(pointsForCorrectAnswer);
@@ -56,7 +62,12 @@ public class QuizManager : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);  
         feedbackText.gameObject.SetActive(false);  // Hide feedback after the delay
+        answered = false;
         MoveToNextPanel(); 
+    }
+    private void OnEnable()
+    {
+        answered = false;
     }
     public void Update()
     {
